@@ -16,12 +16,9 @@ namespace Microsoft.Lync.Model
 
         public IAsyncResult BeginPublishContactInformation(IEnumerable<KeyValuePair<PublishableContactInformationType, object>> items, AsyncCallback selfCallback, object state)
         {
-            lock (presence)
+            foreach (KeyValuePair<PublishableContactInformationType, object> item in items)
             {
-                foreach (KeyValuePair<PublishableContactInformationType, object> item in items)
-                {
-                    presence[item.Key] = item.Value;
-                }
+                presence[item.Key] = item.Value;
             }
             TaskCompletionSource<object> done = new TaskCompletionSource<object>(state);
             done.SetResult(null);
