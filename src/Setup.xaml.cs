@@ -120,6 +120,7 @@ namespace HIDnLync2013
             {
                 cbxAutoStart.IsChecked = true;
             }
+            key.Close();
             if (HIDnLync2013.Properties.Settings.Default.ResetOnExit)
             {
                 cbxResetOnExit.IsChecked = true;
@@ -284,6 +285,7 @@ namespace HIDnLync2013
             {
                 if (key.GetValue("HIDnLync2013") != null) key.DeleteValue("HIDnLync2013");
             }
+            key.Close();
 
             //Send Controls values to ActionSetList Class
             for (int z = 0; z < 10; z++)
