@@ -42,7 +42,6 @@ namespace HIDnLync2013
             _btnDelete = new List<Button>() { btnId0Delete, btnId1Delete, btnId2Delete, btnId3Delete, btnId4Delete, btnId5Delete, btnId6Delete, btnId7Delete, btnId8Delete, btnId9Delete };
             // Entry u fills row u, so the order of App.ActionSetList decides which row each entry
             // appears in. Rows past the end of this list stay blank and have no ItemsSource.
-            List<ActionSet> TempList = new List<ActionSet>(App.ActionSetList);
             // The built-in statuses come first and PresenceOptions are appended after them. If a
             // passed option shares an Id with a built-in one, the search below matches the
             // built-in one first.
@@ -64,9 +63,9 @@ namespace HIDnLync2013
                 AllPresenceList.Add(PresenceOptions[j]);
                 j = j + 1;
             }
-            for (int u = 0; u < TempList.Count; u++)
+            for (int u = 0; u < App.ActionSetList.Count; u++)
             {
-                ActionSet i = TempList[u];
+                ActionSet i = App.ActionSetList[u];
                 _description[u].Text = i.Description;
                 _checkShift[u].IsChecked = i.Shift;
                 _checkCtrl[u].IsChecked = i.Ctrl;
@@ -136,14 +135,12 @@ namespace HIDnLync2013
         /// </summary>
         private void SetupOK(object sender, RoutedEventArgs e)
         {
-            string s = "";
             // Completeness is checked before duplicates, so a duplicate report only appears once
             // every row is complete.
-            s = SetupValidate();
+            string s = SetupValidate();
             if (s == string.Empty)
             {
-                string q = "";
-                q = SetupDeDupe();
+                string q = SetupDeDupe();
                 if (q == string.Empty)
                 {
                     SaveSettings();
