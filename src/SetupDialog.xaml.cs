@@ -65,14 +65,14 @@ namespace HIDnLync2013
             }
             for (int u = 0; u < App.ActionSetList.Count; u++)
             {
-                ActionSet i = App.ActionSetList[u];
-                _description[u].Text = i.Description;
-                _checkShift[u].IsChecked = i.Shift;
-                _checkCtrl[u].IsChecked = i.Ctrl;
-                _checkAlt[u].IsChecked = i.Alt;
-                _checkWin[u].IsChecked = i.Win;
-                _hotkey[u].Text = i.Hotkey;
-                _checkChgState[u].IsChecked = i.ChgState;
+                ActionSet actionSet = App.ActionSetList[u];
+                _description[u].Text = actionSet.Description;
+                _checkShift[u].IsChecked = actionSet.Shift;
+                _checkCtrl[u].IsChecked = actionSet.Ctrl;
+                _checkAlt[u].IsChecked = actionSet.Alt;
+                _checkWin[u].IsChecked = actionSet.Win;
+                _hotkey[u].Text = actionSet.Hotkey;
+                _checkChgState[u].IsChecked = actionSet.ChgState;
                 // Every filled row shares the same AllPresenceList instance as its ItemsSource.
                 _presenceList[u].ItemsSource = AllPresenceList;
                 // SelectedValue then yields the status Id, and SaveSettings stores that Id in
@@ -82,14 +82,14 @@ namespace HIDnLync2013
                 // empty NewState.
                 for (int v = 0; v < AllPresenceList.Count; v++)
                 {
-                    if (AllPresenceList[v].Id == i.NewState)
+                    if (AllPresenceList[v].Id == actionSet.NewState)
                     {
                         _presenceList[u].SelectedIndex = v;
                         break;
                     }
                 }
-                _checkChgPn[u].IsChecked = i.ChgPn;
-                _personalNote[u].Text = i.PersonalNote;
+                _checkChgPn[u].IsChecked = actionSet.ChgPn;
+                _personalNote[u].Text = actionSet.PersonalNote;
             }
             //Load LaunchOptions
             if (HIDnLync2013.Properties.Settings.Default.MinimiseToTray)
